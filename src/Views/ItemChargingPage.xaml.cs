@@ -64,6 +64,7 @@ namespace EthCord.Views {
 
                 Button button = new Button();
                 button.Text = "X";
+                button.Clicked += (sender, e) => charging.Stop();
                 grid.Children.Add(button, 2, i);
             }
 
