@@ -168,6 +168,21 @@ namespace EthCord.Tests
         }
 
         [Fact]
+        public void TimedChargeEndsOnTheMainThread()
+        {
+            App.app.ServerPath = StartBench();
+            App.app.ChargingAdd(TimeSpan.FromSeconds(1), Charging.TYPE220V);
+            // While the main thread is busy (a page reading the list), the charge stays listed.
+            lock (Platform.MainThread)
+            {
+                Thread.Sleep(3000);
+                Assert.Single(App.app.Chargings);
+            }
+            Thread.Sleep(500);
+            Assert.Empty(App.app.Chargings);
+        }
+
+        [Fact]
         public void ChargingOutletButtonOpensTheStatusPage()
         {
             App.app.ServerPath = StartBench();

@@ -162,7 +162,7 @@ namespace EthCord.Models
         /// <summary>
         /// Tratador de eventos do timer.
         /// </summary>
-        private async void OnTimer_Elapsed(object sender, ElapsedEventArgs e)
+        private void OnTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
 
             switch (type)
@@ -174,16 +174,21 @@ namespace EthCord.Models
             }
             DateTime time = DateTime.Now;
             TimeSpan time_span = time.Subtract(timeStart);
-            if(progressBar!=null){
-                // Animates over one second, the same as the polling interval.
-                await progressBar.ProgressTo(time_span.TotalSeconds / durability, 1000, Easing.Linear);
-            }
-            // Stops only once elapsed time strictly exceeds durability, so the last tick may show
-            // progress slightly above 1.
-            if(time_span.TotalSeconds>durability)
+            // The timer ticks on a pool thread; the bar and the app's list belong to the main thread.
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                Stop();
-            }
+                // A tick that comes after Stop (valid false, durability 0) leaves the bar as it is.
+                if(valid && progressBar!=null){
+                    // Animates over one second, the same as the polling interval.
+                    await progressBar.ProgressTo(time_span.TotalSeconds / durability, 1000, Easing.Linear);
+                }
+                // Stops only once elapsed time strictly exceeds durability, so the last tick may show
+                // progress slightly above 1.
+                if(time_span.TotalSeconds>durability)
+                {
+                    Stop();
+                }
+            });
         }
         
     }
