@@ -103,9 +103,9 @@ namespace EthCord.Models
             if (type >= TYPEMIN)
             {
                 timeCharging = timeSpanIn;
-                // Only charges of at most 600 seconds are accepted; longer ones leave timer null
-                // and Valid false.
-                if (timeCharging.TotalSeconds <= 600)
+                // Only charges of 1 to 600 seconds are accepted; others leave timer null and Valid
+                // false.
+                if (timeCharging.TotalSeconds >= 1 && timeCharging.TotalSeconds <= 600)
                 {
                     // Truncates to whole seconds, e.g. 90.7 s becomes 90.
                     durability = (int)timeCharging.TotalSeconds;
@@ -124,8 +124,8 @@ namespace EthCord.Models
         /// </summary>
         public void Start()
         {
-            // Start still dereferences timer, so it must only run on a valid charge; an over-long
-            // span with a valid type has a null timer.
+            // Start still dereferences timer, so it must only run on a valid charge; a span out of
+            // range with a valid type has a null timer.
             if (type >= TYPEMIN)
             {
                 String time= timeCharging.TotalSeconds.ToString();
