@@ -31,6 +31,7 @@ namespace EthCord.Droid
             } 
             else {
                 wifi.SetWifiEnabled(false);
+                wifi.SetWifiEnabled(true);
             }
         }
     }
