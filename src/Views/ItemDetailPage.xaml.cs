@@ -91,7 +91,7 @@ namespace EthCord.Views
                 btnVoltage = new Button();
                 btnVoltage.Text = "IC";
                 btnVoltage.Image = (FileImageSource)"btnIC.png";
-                btnVoltage.Clicked += ButtonUSB2_Clicked;
+                btnVoltage.Clicked += ButtonIC_Clicked;
                 gVoltage.Children.Add(btnVoltage, 1, 1);
 
                 layoutStack.Children.Add(gVoltage);
@@ -228,7 +228,7 @@ namespace EthCord.Views
         /// <summary>
         /// Wired to the "IC" button and selects mode 5.
         /// </summary>
-        async void ButtonUSB2_Clicked(object sender, EventArgs e)
+        async void ButtonIC_Clicked(object sender, EventArgs e)
         {
             Charging chA = App.app.ChargingGet(5);
             if (chA != null) {
