@@ -150,29 +150,29 @@ namespace EthCord.Views
         {
             labelTime.Text = sliderTime.Value.ToString();
 
-            // Calculating minuites and seconds
+            // Calculating minutes and seconds
             double slivalue = sliderTime.Value;
-            double hours = slivalue;
+            double minutes = slivalue;
 
             // The slider value is never negative (range 0..10), so truncating gives its whole
             // part.
-            hours = System.Math.Truncate(hours);
-            double minuites = slivalue - hours;
+            minutes = System.Math.Truncate(minutes);
+            double fraction = slivalue - minutes;
 
             // The fractional part scaled to 0..59. For example, 0.53 * 60 = 31.8, which truncates
             // to 31.
-            int seconds = (int)System.Math.Truncate(minuites * 60);
+            int seconds = (int)System.Math.Truncate(fraction * 60);
             // Rounds down to a multiple of 5, so 31 becomes 30 and 4 becomes 0.
             seconds = (seconds / 5) * 5;
 
             // "0#" pads to two digits, so 2 and 30 show as "02:30".
-            labelTime.Text = hours.ToString("0#") + ":";
+            labelTime.Text = minutes.ToString("0#") + ":";
             labelTime.Text += seconds.ToString("0#");
 
 
             // Holds whole slider units times 60 plus the rounded fraction. For example, 2.53 gives
             // 2 * 60 + 30 = 150. This field stays 0 until the slider is first moved.
-            chargeDurability = (int)hours * 60 + seconds;
+            chargeDurability = (int)minutes * 60 + seconds;
         }
 
         void Button_Clicked(object sender, EventArgs e)
