@@ -67,7 +67,7 @@ namespace EthCord.Views
                 // Button voltage set 220
                 Button btnVoltage = new Button();
                 btnVoltage.Text = "220 V";
-                btnVoltage.Image = (FileImageSource)"btn220.png";
+                btnVoltage.Image = "btn220.png";
                 btnVoltage.Clicked += Button220_Clicked;
                 // Children.Add takes the column first, then the row. The four outlet buttons fill
                 // a 2 by 2 grid.
@@ -76,21 +76,21 @@ namespace EthCord.Views
                 // Button 380
                 btnVoltage = new Button();
                 btnVoltage.Text = "380 V";
-                btnVoltage.Image = (FileImageSource)"btn380.png";
+                btnVoltage.Image = "btn380.png";
                 btnVoltage.Clicked += Button380_Clicked;
                 gVoltage.Children.Add(btnVoltage, 1, 0);
 
                 // Button 'USBUP'
                 btnVoltage = new Button();
                 btnVoltage.Text = "USB 1";
-                btnVoltage.Image = (FileImageSource)"btnUSB.png";
+                btnVoltage.Image = "btnUSB.png";
                 btnVoltage.Clicked += ButtonUSB1_Clicked;
                 gVoltage.Children.Add(btnVoltage, 0, 1);
 
                 // Button 'IC'
                 btnVoltage = new Button();
                 btnVoltage.Text = "IC";
-                btnVoltage.Image = (FileImageSource)"btnIC.png";
+                btnVoltage.Image = "btnIC.png";
                 btnVoltage.Clicked += ButtonIC_Clicked;
                 gVoltage.Children.Add(btnVoltage, 1, 1);
 
@@ -139,7 +139,7 @@ namespace EthCord.Views
                 // Button 'ChargeNow'
                 Button btnNow = new Button();
                 btnNow.Text = "Зарядить!";
-                btnNow.Image = (FileImageSource)"charge.png";
+                btnNow.Image = "charge.png";
                 btnNow.Clicked += ButtonChargeNow_Clicked;
                 layoutStack.Children.Add(btnNow);
             }
