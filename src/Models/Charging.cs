@@ -73,8 +73,7 @@ namespace EthCord.Models
             set
             {
                 progressBar = value;
-                DateTime time = DateTime.Now;
-                TimeSpan time_span = time.Subtract(timeStart);
+                TimeSpan time_span = DateTime.Now.Subtract(timeStart);
                 // Fraction of elapsed time, e.g. 30 s into a 120 s charge gives 0.25; with
                 // durability 0 (invalid charge) the division yields infinity or NaN.
                 progressBar.Progress = time_span.TotalSeconds / durability;
@@ -172,8 +171,7 @@ namespace EthCord.Models
                 case TYPE380V: App.ChargeCommand(CMD_380V_STATE, "");break;
                 case TYPEUSB: App.ChargeCommand(CMD_USB_STATE, "");break;
             }
-            DateTime time = DateTime.Now;
-            TimeSpan time_span = time.Subtract(timeStart);
+            TimeSpan time_span = DateTime.Now.Subtract(timeStart);
             // The timer ticks on a pool thread; the bar and the app's list belong to the main thread.
             Device.BeginInvokeOnMainThread(async () =>
             {

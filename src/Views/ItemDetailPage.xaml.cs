@@ -191,8 +191,7 @@ namespace EthCord.Views
         {
             // If this outlet already has a charging record, the status page opens instead.
             // chargeMode and labelMode are then left as they were.
-            Charging chA = App.app.ChargingGet(2);
-            if (chA != null) {
+            if (App.app.ChargingGet(2) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
@@ -203,8 +202,7 @@ namespace EthCord.Views
 
         async void Button380_Clicked(object sender, EventArgs e)
         {
-            Charging chA = App.app.ChargingGet(3);
-            if (chA != null) {
+            if (App.app.ChargingGet(3) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
@@ -215,8 +213,7 @@ namespace EthCord.Views
 
         async void ButtonUSB1_Clicked(object sender, EventArgs e)
         {
-            Charging chA = App.app.ChargingGet(4);
-            if (chA != null) {
+            if (App.app.ChargingGet(4) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
@@ -230,8 +227,7 @@ namespace EthCord.Views
         /// </summary>
         async void ButtonIC_Clicked(object sender, EventArgs e)
         {
-            Charging chA = App.app.ChargingGet(5);
-            if (chA != null) {
+            if (App.app.ChargingGet(5) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
