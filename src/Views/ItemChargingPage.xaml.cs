@@ -36,22 +36,22 @@ namespace EthCord.Views {
                 grid.RowDefinitions.Add(new RowDefinition());
                 Charging charging = App.app.Chargings[i];
                 // Only types 2 to 5 have labels, so the switch below always sets the text.
-                if (charging == null || charging.Type < 2 || charging.Type > 5) {
+                if (charging == null || charging.Type < Charging.TYPEMIN || charging.Type > Charging.TYPEMAX) {
                     break;
                 }
 
                 Label label = new Label();
                 switch (charging.Type) {
-                    case 2:
+                    case Charging.TYPE220V:
                         label.Text = "220V";
                         break;
-                    case 3:
+                    case Charging.TYPE380V:
                         label.Text = "380V";
                         break;
-                    case 4:
+                    case Charging.TYPEUSB:
                         label.Text = "USB";
                         break;
-                    case 5:
+                    case Charging.TYPEIC:
                         label.Text = "IC";
                         break;
                 }

@@ -191,34 +191,34 @@ namespace EthCord.Views
         {
             // If this outlet already has a charging record, the status page opens instead.
             // chargeMode and labelMode are then left as they were.
-            if (App.app.ChargingGet(2) != null) {
+            if (App.app.ChargingGet(Charging.TYPE220V) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
 
-            chargeMode = 2;
+            chargeMode = Charging.TYPE220V;
             labelMode.Text = "220V";
         }
 
         async void Button380_Clicked(object sender, EventArgs e)
         {
-            if (App.app.ChargingGet(3) != null) {
+            if (App.app.ChargingGet(Charging.TYPE380V) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
 
-            chargeMode = 3;
+            chargeMode = Charging.TYPE380V;
             labelMode.Text = "380V";
         }
 
         async void ButtonUSB1_Clicked(object sender, EventArgs e)
         {
-            if (App.app.ChargingGet(4) != null) {
+            if (App.app.ChargingGet(Charging.TYPEUSB) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
 
-            chargeMode = 4;
+            chargeMode = Charging.TYPEUSB;
             labelMode.Text = "USB";
         }
 
@@ -227,11 +227,11 @@ namespace EthCord.Views
         /// </summary>
         async void ButtonIC_Clicked(object sender, EventArgs e)
         {
-            if (App.app.ChargingGet(5) != null) {
+            if (App.app.ChargingGet(Charging.TYPEIC) != null) {
                 await Navigation.PushAsync(new ItemChargingPage(viewModel));
                 return;
             }
-            chargeMode = 5;
+            chargeMode = Charging.TYPEIC;
             labelMode.Text = "IC";
         }
 
