@@ -28,7 +28,7 @@ namespace EthCord.Views
             gridSettings.ColumnDefinitions.Add(new ColumnDefinition());
             // First column takes a quarter star width against the second's default one star, so a
             // 1:4 split.
-            gridSettings.ColumnDefinitions[0].SetValue(ColumnDefinition.WidthProperty, new GridLength(0.25, GridUnitType.Star));
+            gridSettings.ColumnDefinitions[0].Width = new GridLength(0.25, GridUnitType.Star);
             // No rows are defined; children placed at row 0 use an implicit row.
             gridSettings.RowDefinitions = new RowDefinitionCollection();
             Label labelServerPath = new Label();
